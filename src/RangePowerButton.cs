@@ -45,7 +45,7 @@ public class RangePowerButton : MonoBehaviour {
 				// Moves 25 units per second, so holding for 2 seconds adds about 50.
 				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,25) * Time.smoothDeltaTime;
 				// The projected aim circle grows with distance, e.g. z = 50 gives size 7.5.
-				aimProjector.orthoGraphicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
+				aimProjector.orthographicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
 				thrower.PowerButton();
 			}
 		} else if (powerDownPressed == true) {
@@ -54,7 +54,7 @@ public class RangePowerButton : MonoBehaviour {
 				aimTarget.localPosition = new Vector3(0,0,10);
 			} else {
 				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,-25) * Time.smoothDeltaTime;
-				aimProjector.orthoGraphicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
+				aimProjector.orthographicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
 				thrower.PowerButton();
 			}
 		}
