@@ -67,7 +67,16 @@ namespace UnityEngine
         static GameObject Node(JsonElement n, Transform parent, bool asset, List<Action<Func<string, GameObject>>> fields)
         {
             Building = asset || n.TryGetProperty("asset", out var a) && a.GetBoolean();
-            var go = new GameObject(n.GetProperty("name").GetString());
+            GameObject go;
+            if (n.TryGetProperty("instance", out var inst))
+            {
+                // A copy of a resource, as a scene holds a prefab's instance.
+                go = Clone((GameObject)Resources.Load(inst.GetString()));
+                go.name = n.GetProperty("name").GetString();
+                go.transform.SetParent(parent, false);
+                return go;
+            }
+            go = new GameObject(n.GetProperty("name").GetString());
             if (n.TryGetProperty("tag", out var tag)) go.tag = tag.GetString();
             if (n.TryGetProperty("layer", out var layer)) go.layer = layer.GetInt32();
             if (n.TryGetProperty("active", out var act)) go.active = act.GetBoolean();
@@ -82,6 +91,7 @@ namespace UnityEngine
                     var type = FindType(c.GetProperty("type").GetString());
                     var comp = type == typeof(Transform) ? t : go.AddComponent(type);
                     var values = c.Clone();
+                    Defaults(comp);
                     fields.Add(find => Set(comp, values, find));
                 }
             if (n.TryGetProperty("children", out var kids))
@@ -90,7 +100,8 @@ namespace UnityEngine
         }
 
         static Type FindType(string name) =>
-            AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
+            AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetReferencedAssemblies()).ToList().Select(Assembly.Load)
+                .Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct().SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
                 .FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x))
             ?? throw new ArgumentException("no component type " + name);
 
@@ -104,6 +115,19 @@ namespace UnityEngine
                 var pr = target.GetType().GetProperty(prop.Name, All) ?? throw new ArgumentException("no field " + prop.Name + " in " + target.GetType().Name);
                 pr.SetValue(target, Convert(prop.Value, pr.PropertyType, find));
             }
+        }
+
+        // As Unity's serialisation leaves them: empty lists and strings, never null.
+        static void Defaults(Component c)
+        {
+            for (var t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(All | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
+                    {
+                        if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                        else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                            f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                    }
         }
 
         static FieldInfo Field(Type t, string name)

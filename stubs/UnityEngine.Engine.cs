@@ -27,6 +27,11 @@ namespace UnityEngine
         /// <summary>Forgets the scene and the clock, for a new run in the same process.</summary>
         public static void Reset()
         {
+            // The scene is unloaded as Unity does it: every active object is disabled first.
+            foreach (var root in objects.Where(o => o.transform.parent == null && o.activeInHierarchy && !o.destroyed).ToList())
+                Deactivated(root);
+            foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
+            Physics.Clear();
             objects.Clear(); coroutines.Clear(); toDestroy.Clear(); held.Clear(); down.Clear(); heldBefore.Clear();
             Errors.Clear(); frame = 0; Time.time = 0; Loading = false;
             DG.Tweening.DOTween.Kill();

@@ -78,6 +78,8 @@ namespace UnityEngine
         static List<Collider> Colliders() => Engine.SceneObjects().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
+        internal static void Clear() { triggers.Clear(); touching.Clear(); }
+
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
