@@ -39,11 +39,9 @@ public class RangeThrowControl : MonoBehaviour
 	[SerializeField]
 	private Transform aimTarget;
 
-	// Launch angles above the horizon in degrees.
+	// The launch angle above the horizon in degrees.
 	[SerializeField]
-	private float throwAngle = 10f;
-	[SerializeField]
-	private float puttAngle = 5f;
+	private float launchAngle = 10f;
 
 	private Rigidbody kiekkoRigidbody;
 	private float throwPower;
@@ -169,8 +167,7 @@ public class RangeThrowControl : MonoBehaviour
 		{
 			yaw = 180f - yaw;
 		}
-		float kulma = peli.putt ? puttAngle : throwAngle;
-		Quaternion heitto = Quaternion.Euler(-kulma, yaw, 0f);
+		Quaternion heitto = Quaternion.Euler(-launchAngle, yaw, 0f);
 
 		kiekko.putt = peli.putt;
 		kiekko.transform.rotation = heitto * Quaternion.Euler(0f, 0f, Tilt());

@@ -100,6 +100,7 @@ namespace UnityEngine
                         t.rotation = (Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * t.rotation).Normalized();
                     t.position += rb.velocity * dt;
                 }
+                var moved = rb.isKinematic ? Vector3.zero : rb.velocity * dt;
                 rb.force = Vector3.zero;
                 var own = all.Where(c => c.attachedRigidbody == rb).ToList();
                 foreach (var other in all.Where(c => c.attachedRigidbody != rb))
@@ -108,7 +109,7 @@ namespace UnityEngine
                         if (!Overlap(mine, other)) continue;
                         if (mine.isTrigger || other.isTrigger) { newTriggers.Add((rb, other)); break; }
                         if (rb.isKinematic) continue;
-                        Resolve(rb, mine, other, dt);
+                        Resolve(rb, mine, other, moved, dt);
                         newTouching.Add((rb, other));
                         break;
                     }
@@ -141,13 +142,18 @@ namespace UnityEngine
             return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
         }
 
-        // Pushes the body out along the axis of least overlap, takes away the speed into the
-        // surface and, on a surface below it, slows its sliding to a stop.
-        static void Resolve(Rigidbody rb, Collider mine, Collider other, float dt)
+        // Pushes the body out through the face it came in by (else along the least overlap),
+        // takes away the speed into the surface and, on a surface below it, slows its sliding
+        // to a stop.
+        static void Resolve(Rigidbody rb, Collider mine, Collider other, Vector3 moved, float dt)
         {
-            Vector3 amin = mine.Min, amax = mine.Max, bmin = other.Min, bmax = other.Max;
+            Vector3 amin = mine.Min, amax = mine.Max, bmin = other.Min, bmax = other.Max, pmin = amin - moved, pmax = amax - moved;
             float[] push = { bmax.x - amin.x, amax.x - bmin.x, bmax.y - amin.y, amax.y - bmin.y, bmax.z - amin.z, amax.z - bmin.z };
-            int k = Array.IndexOf(push, push.Min());
+            bool[] before = { pmin.x >= bmax.x - 1e-4f, pmax.x <= bmin.x + 1e-4f, pmin.y >= bmax.y - 1e-4f,
+                              pmax.y <= bmin.y + 1e-4f, pmin.z >= bmax.z - 1e-4f, pmax.z <= bmin.z + 1e-4f };
+            int k = -1;
+            for (int i = 0; i < 6; i++)
+                if ((before.Any(b => b) ? before[i] : true) && (k < 0 || push[i] < push[k])) k = i;
             var n = k switch { 0 => Vector3.right, 1 => -Vector3.right, 2 => Vector3.up, 3 => Vector3.down, 4 => Vector3.forward, _ => -Vector3.forward };
             rb.transform.position += n * push[k];
             float into = Vector3.Dot(rb.velocity, n);
