@@ -5,7 +5,7 @@
 //   centre N                                 centres bag icon N (from 0) in the disc grid
 //   hold KEY SECONDS                         holds A, 0 or 1 while the loop runs
 //   wait SECONDS | show | quit               run the loop / print the screen / stop
-// OBJ is a path from a root ("Range/UI/peli/powerUp") or a name, active objects first.
+// OBJ is a name, active objects first, or a path from a named object ("peli/powerUp").
 using System;
 using System.Collections;
 using System.Globalization;
@@ -35,7 +35,8 @@ public static class Host
         if (name.Contains('/'))
         {
             var parts = name.Split('/', 2);
-            var t = all.FirstOrDefault(g => g.transform.parent == null && g.name == parts[0])?.transform.Find(parts[1]);
+            var t = all.Where(g => g.name == parts[0]).OrderBy(g => g.transform.parent == null ? 0 : 1)
+                .Select(g => g.transform.Find(parts[1])).FirstOrDefault(f => f != null);
             return t?.gameObject ?? throw new ArgumentException("no object " + name);
         }
         return all.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault()
@@ -101,6 +102,11 @@ public static class Host
             var parts = g.GetComponents<MonoBehaviour>().Select(Describe).Where(d => d != null).ToList();
             if (parts.Count > 0) Console.WriteLine("  " + Path(g.transform) + ": " + string.Join(", ", parts));
         }
+        foreach (Transform e in Find("rangeEfektit").transform)
+            if (e.gameObject.activeSelf) Console.WriteLine("  effect " + e.name);
+        foreach (Transform k in Find("rangekiekot").transform)
+            if (k.gameObject.activeSelf)
+                Console.WriteLine("  left disc at " + k.position + (k.GetComponentInChildren<kiekonTiedot>()?.mesh.activeSelf == true ? "" : ", hidden"));
         var disc = Find("pelaaja/kasi/kiekko");
         var rb = disc.GetComponent<Rigidbody>();
         Console.WriteLine("disc at " + disc.transform.position + (rb.isKinematic ? " in hand" : ", speed " + rb.velocity.magnitude.ToString("0.0") + " m/s"));

@@ -109,7 +109,7 @@ namespace UnityEngine
         {
             foreach (var prop in values.EnumerateObject())
             {
-                if (prop.Name == "type") continue;
+                if (prop.Name == "type" && target is Component) continue;
                 var f = Field(target.GetType(), prop.Name);
                 if (f != null) { f.SetValue(target, Convert(prop.Value, f.FieldType, find)); continue; }
                 var pr = target.GetType().GetProperty(prop.Name, All) ?? throw new ArgumentException("no field " + prop.Name + " in " + target.GetType().Name);
