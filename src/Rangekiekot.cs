@@ -643,8 +643,9 @@ public class Rangekiekot : MonoBehaviour
 
     public void Wear(int wear)
     {
-        // Only the in-memory value changes; UpdateWear saves and redraws.
-        kiekot[kaytetynKiekonJarjestysnumero].wear = kiekot[kaytetynKiekonJarjestysnumero].wear + wear;
+        // Only the in-memory value changes; UpdateWear saves and redraws. The bag slot maps to
+        // the disc's index in kiekot, as in UseDisc.
+        kiekot[kiekotBagissa[kaytetynKiekonJarjestysnumero]].wear = kiekot[kiekotBagissa[kaytetynKiekonJarjestysnumero]].wear + wear;
     }
 
     public void UpdateWear()
