@@ -11,7 +11,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T x);
     public delegate void TweenCallback();
-    public enum Ease { Linear, OutSine, OutExpo }
+    public enum Ease { OutSine, OutExpo }
     public enum RotateMode { Fast }
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
@@ -34,7 +34,7 @@ namespace DG.Tweening
             if (elapsed < delay) return false;
             if (!started) { started = true; begin(); }
             float f = duration <= 0 ? 1f : Math.Min(1f, (elapsed - delay) / duration);
-            float e = ease == Ease.OutSine ? (float)Math.Sin(f * Math.PI / 2) : ease == Ease.OutExpo ? (f >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * f)) : f;
+            float e = ease == Ease.OutSine ? (float)Math.Sin(f * Math.PI / 2) : 1 - (float)Math.Pow(2, -10 * f);
             apply(f >= 1 ? 1f : e);
             return f >= 1;
         }

@@ -100,7 +100,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public Renderer renderer => GetComponent<Renderer>();
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
@@ -112,8 +111,6 @@ namespace UnityEngine
                 if (t.gameObject.GetComponent<T>() is T found) return found;
             return null;
         }
-        public T[] GetComponents<T>() where T : class => gameObject.GetComponents<T>();
-        public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
         public override string ToString() => gameObject.name + " (" + GetType().FullName + ")";
     }
 
@@ -144,7 +141,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
         }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutine(this, null);
     }
 
     public class Transform : Component, IEnumerable
@@ -195,8 +191,8 @@ namespace UnityEngine
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
@@ -208,7 +204,6 @@ namespace UnityEngine
             var s = lossyScale;
             return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Rotate(float x, float y, float z) => localRotation = (localRotation * Quaternion.Euler(x, y, z)).Normalized();

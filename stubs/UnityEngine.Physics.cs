@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics (Unity 4 names), plain: Rigidbody integrated each fixed
-// step, axis-aligned box and sphere colliders with isTrigger and layers, trigger and collision
+// step, axis-aligned box colliders with isTrigger and layers, trigger and collision
 // messages, a body that rests on what it hits and slows to a stop, Raycast and SphereCast.
 // Not PhysX; rotation of colliders is ignored.
 using System;
@@ -19,7 +19,7 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float drag, angularDrag = 0.05f, mass = 1f;
-        public bool useGravity = true, isKinematic;
+        public bool isKinematic;
         internal Vector3 force;
         public void AddForce(Vector3 f) => force += f;
     }
@@ -43,29 +43,16 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 Half
-        {
-            get { var s = transform.lossyScale; float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); return new Vector3(r, r, r); }
-        }
-    }
-
     public class Collision
     {
         public Collider collider;
-        public Vector3 relativeVelocity;
         public Transform transform => collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
-        public GameObject gameObject => transform.gameObject;
     }
 
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
         public Collider collider;
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -93,7 +80,7 @@ namespace UnityEngine
                 var t = rb.transform;
                 if (!rb.isKinematic)
                 {
-                    rb.velocity += (gravity * (rb.useGravity ? 1 : 0) + rb.force / rb.mass) * dt;
+                    rb.velocity += (gravity + rb.force / rb.mass) * dt;
                     rb.velocity *= Mathf.Clamp01(1 - rb.drag * dt);
                     rb.angularVelocity *= Mathf.Clamp01(1 - rb.angularDrag * dt);
                     if (rb.angularVelocity.sqrMagnitude > 0)
@@ -116,7 +103,7 @@ namespace UnityEngine
             }
             Dispatch(triggers, newTriggers, "OnTriggerEnter", "OnTriggerStay", "OnTriggerExit", p => p.Item2);
             Dispatch(touching, newTouching, "OnCollisionEnter", "OnCollisionStay", "OnCollisionExit",
-                p => new Collision { collider = p.Item2, relativeVelocity = ((Rigidbody)p.Item1).velocity });
+                p => new Collision { collider = p.Item2 });
             triggers = newTriggers;
             touching = newTouching;
         }
@@ -193,7 +180,7 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2)); far = Math.Min(far, Math.Max(t1, t2));
                     miss = near > far;
                 }
-                if (!miss && near < hit.distance) hit = new RaycastHit { distance = near, point = o + dir * near, collider = c };
+                if (!miss && near < hit.distance) hit = new RaycastHit { distance = near, collider = c };
             }
             if (hit.collider != null) return true;
             hit.distance = 0f;
