@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine's assets (Unity 4 names): Resources.Load reads the prefab
 // described in Resources/<path>.json, Instantiate deep-copies a hierarchy, and the host loads a
 // scene from the same kind of description. Not the engine's serialisation; a plain JSON form:
-// a node has name, tag, layer, active, asset, position, rotation (euler), scale, components (each
-// with "type" and its fields) and children. A string in an object field is a path from the
-// file's top node ("res:<path>" loads a resource); [[time, value], ...] is a curve.
+// a node has name, tag, layer, active, position, components (each with "type" and its fields)
+// and children, or "instance": a resource to copy there. A string in an object field is a path
+// from the file's top node ("res:<path>" loads a resource); [[time, value], ...] is a curve.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ namespace UnityEngine
         internal static bool Building;
         static readonly BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        /// <summary>Builds the nodes of a file; asset ones (or all, for a prefab) stay out of the scene.</summary>
+        /// <summary>Builds the nodes of a file; a prefab's stay out of the scene.</summary>
         public static List<GameObject> Load(string file, bool asset)
         {
             using var doc = JsonDocument.Parse(File.ReadAllText(file));
@@ -66,7 +66,7 @@ namespace UnityEngine
 
         static GameObject Node(JsonElement n, Transform parent, bool asset, List<Action<Func<string, GameObject>>> fields)
         {
-            Building = asset || n.TryGetProperty("asset", out var a) && a.GetBoolean();
+            Building = asset;
             GameObject go;
             if (n.TryGetProperty("instance", out var inst))
             {
@@ -83,8 +83,6 @@ namespace UnityEngine
             var t = go.transform;
             if (parent != null) t.SetParent(parent, false);
             if (n.TryGetProperty("position", out var p)) t.localPosition = (Vector3)Convert(p, typeof(Vector3), null);
-            if (n.TryGetProperty("rotation", out var r)) t.localRotation = Quaternion.Euler((Vector3)Convert(r, typeof(Vector3), null));
-            if (n.TryGetProperty("scale", out var s)) t.localScale = (Vector3)Convert(s, typeof(Vector3), null);
             if (n.TryGetProperty("components", out var comps))
                 foreach (var c in comps.EnumerateArray())
                 {
@@ -95,7 +93,7 @@ namespace UnityEngine
                     fields.Add(find => Set(comp, values, find));
                 }
             if (n.TryGetProperty("children", out var kids))
-                foreach (var k in kids.EnumerateArray()) { Node(k, t, asset || !go.inScene, fields); Building = !go.inScene; }
+                foreach (var k in kids.EnumerateArray()) Node(k, t, asset, fields);
             return go;
         }
 
