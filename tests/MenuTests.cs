@@ -99,6 +99,15 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void InfoButtonOnADiscTileOpensThatDiscsPreview()
+    {
+        Start(Disc("Buzzz_z"));
+        Run("click Buzzz_z/info", "wait 0.3");
+        Assert.Equal(1f, Alpha("kiekontiedot"));
+        Assert.Equal("Buzzz_z", Assert.Single(Host.Find("kiekontiedot/kiekko").transform.Cast<Transform>()).name);
+    }
+
+    [Fact]
     public void ShopBuyAddsTheDiscAndReturnsToTheDiscList()
     {
         Start(Disc("Buzzz_z"));
