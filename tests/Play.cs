@@ -92,6 +92,7 @@ public abstract class Play : IDisposable
 
     public void Dispose()
     {
+        Reply = null;
         if (Directory.Exists(Saves)) Directory.Delete(Saves, true);
     }
 }
