@@ -16,7 +16,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         /// <summary>The prefab of Resources/path.json, built once; null where there is none.</summary>

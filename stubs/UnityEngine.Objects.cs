@@ -74,7 +74,6 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Engine.Activated(this);
         }
 
-        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
             var c = (Component)Activator.CreateInstance(t);
@@ -135,11 +134,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string method, object value = null)
-        {
-            var m = Messages.Find(GetType(), method, value != null ? 1 : 0);
-            return StartCoroutine((IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
-        }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
     }
 

@@ -27,11 +27,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger, enabled = true;
-        public Vector3 center;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal virtual Vector3 Half => Vector3.zero;
-        internal Vector3 Min => transform.TransformPoint(center) - Half;
-        internal Vector3 Max => transform.TransformPoint(center) + Half;
+        internal Vector3 Min => transform.position - Half;
+        internal Vector3 Max => transform.position + Half;
     }
 
     public class BoxCollider : Collider
