@@ -217,25 +217,16 @@ public class RangeThrowControl : MonoBehaviour
 	{
 		if (discOut)
 		{
-			GameObject kuori = (GameObject)Instantiate(Resources.Load("Prefabs/kiekko"));
-			kuori.SetActive(true);
-			GameObject malli = (GameObject)Instantiate(kiekko.kiekontiedot.gameObject);
-			malli.transform.parent = kuori.transform;
-			malli.transform.localPosition = Vector3.zero;
-			malli.transform.localRotation = Quaternion.identity;
-			kuori.transform.position = kiekko.transform.position;
-			kuori.transform.rotation = kiekko.transform.rotation;
-			kuori.transform.parent = kiekot.rangekiekot;
-			kiekot.kiekotPool.Add(kuori);
-
+			LeaveCopy();
 			NextDisc();
 		}
 		yield break;
 	}
 
 	/// <summary>
-	/// A putt is over: the next unused pooled copy is shown where the disc ended, the disc leaves
-	/// the bag and the next one comes to hand.
+	/// A putt is over: the next unused pooled copy is shown where the disc ended (the driving
+	/// range pools none, so a holed disc leaves a copy as a throw does), the disc leaves the bag
+	/// and the next one comes to hand.
 	/// </summary>
 	public IEnumerator NewPutt()
 	{
@@ -248,10 +239,29 @@ public class RangeThrowControl : MonoBehaviour
 				kuori.transform.rotation = kiekko.transform.rotation;
 				kuori.SetActive(true);
 			}
+			else
+			{
+				LeaveCopy();
+			}
 
 			NextDisc();
 		}
 		yield break;
+	}
+
+	// A copy of the disc in its shell, where the disc is, under kiekot.rangekiekot and in the pool.
+	void LeaveCopy()
+	{
+		GameObject kuori = (GameObject)Instantiate(Resources.Load("Prefabs/kiekko"));
+		kuori.SetActive(true);
+		GameObject malli = (GameObject)Instantiate(kiekko.kiekontiedot.gameObject);
+		malli.transform.parent = kuori.transform;
+		malli.transform.localPosition = Vector3.zero;
+		malli.transform.localRotation = Quaternion.identity;
+		kuori.transform.position = kiekko.transform.position;
+		kuori.transform.rotation = kiekko.transform.rotation;
+		kuori.transform.parent = kiekot.rangekiekot;
+		kiekot.kiekotPool.Add(kuori);
 	}
 
 	void NextDisc()

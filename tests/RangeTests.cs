@@ -180,7 +180,7 @@ public class RangeTests : Play
     [Theory]
     [InlineData(0.56f, "vesi")]
     [InlineData(0f, null)]
-    public void WaterAndOutOfBoundsHideTheDiscAndRethrowOnce(float down, string effect)
+    public void WaterAndOutOfBoundsHideTheDiscAndBringTheNextOnce(float down, string effect)
     {
         Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
         Open();
@@ -193,11 +193,13 @@ public class RangeTests : Play
         Assert.True(Hand().GetComponentInChildren<kiekonTiedot>().mesh.activeSelf);
     }
 
-    [Fact]
-    public void PuttIntoTheBasketIsHoledOnceItSettlesAndWearsTheDisc()
+    [Theory]
+    [InlineData("puttingRange")]
+    [InlineData("drivingRange")]
+    public void DiscIntoTheBasketIsHoledOnceItSettlesWearsTheDiscAndStaysThere(string range)
     {
         Start(Disc("Claymore_opto"), Disc("Claymore_opto", order: 1));
-        Open("puttingRange");
+        Open(range);
         var output = Throw("powerDown", 1.4f, 4);
         Assert.Contains("MasterAudio: ketjut at ketju", output);
         Assert.DoesNotContain("heiton pituus", output);
@@ -206,6 +208,18 @@ public class RangeTests : Play
         Assert.InRange(left.position.z, 9.5f, 10.5f);
         Assert.InRange(left.position.y, 0.6f, 1.1f);
         Assert.Equal(new[] { 1 }, Kiekot.kiekotBagissa);
+    }
+
+    [Fact]
+    public void PuttThatStopsOnTheLowerRimEndsWithTheNextDisc()
+    {
+        Start(Disc("Claymore_opto"), Disc("Claymore_opto", order: 1));
+        Open("puttingRange");
+        var output = Throw("powerDown", 1.5f, 20);
+        Assert.Contains("MasterAudio: alarauta at rauta", output);
+        Assert.InRange(Assert.Single(Left()).position.z, 9.5f, 10.5f);
+        Assert.Equal(new[] { 1 }, Kiekot.kiekotBagissa);
+        Assert.True(Hand().GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
