@@ -1,6 +1,6 @@
 // The start: the host's part that the engine plays in Unity and no more. It loads the range scene
 // (scene.json) from the game's real classes, runs the loop and carries out typed lines:
-//   click OBJ | press OBJ | release OBJ      NGUI's OnClick / OnPress(true) / OnPress(false)
+//   click OBJ | press OBJ | release OBJ      NGUI's OnClick / OnPress(true) / OnPress(false), active objects only
 //   send OBJ METHOD [ARG...]                 a message with arguments (Inspector-wired calls)
 //   centre N                                 centres bag icon N (from 0) in the disc grid
 //   hold KEY SECONDS                         holds A, 0 or 1 while the loop runs
@@ -43,6 +43,13 @@ public static class Host
             ?? throw new ArgumentException("no object " + name);
     }
 
+    // NGUI delivers a touch only to an active object.
+    static GameObject Touched(string name)
+    {
+        var go = Find(name);
+        return go.activeInHierarchy ? go : throw new InvalidOperationException(name + " is not active");
+    }
+
     /// <summary>Carries out one typed line; false on quit.</summary>
     public static bool Execute(string line)
     {
@@ -50,9 +57,9 @@ public static class Host
         if (w.Length == 0 || w[0].StartsWith("#")) return true;
         switch (w[0])
         {
-            case "click": Find(w[1]).SendMessage("OnClick"); break;
-            case "press": Find(w[1]).SendMessage("OnPress", true); break;
-            case "release": Find(w[1]).SendMessage("OnPress", false); break;
+            case "click": Touched(w[1]).SendMessage("OnClick"); break;
+            case "press": Touched(w[1]).SendMessage("OnPress", true); break;
+            case "release": Touched(w[1]).SendMessage("OnPress", false); break;
             case "send": Send(Find(w[1]), w[2], w.Skip(3).ToArray()); break;
             case "centre":
                 var grid = Find("Range/UI/pelaajavalikko/kiekotvalikko/kiekot");

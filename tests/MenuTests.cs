@@ -66,7 +66,7 @@ public class MenuTests : Play
     public void BuyFullVersionOpensTheStorePage()
     {
         Start();
-        Assert.Contains("OpenURL: market://details?id=fi.sylanex.discgolfgame", Run("click fullVersion/osta"));
+        Assert.Contains("OpenURL: market://details?id=fi.sylanex.discgolfgame", Run("wait 0.5", "click fullVersion/osta"));
     }
 
     [Fact]
@@ -102,7 +102,7 @@ public class MenuTests : Play
     public void InfoButtonOnADiscTileOpensThatDiscsPreview()
     {
         Start(Disc("Buzzz_z"));
-        Run("click Buzzz_z/info", "wait 0.3");
+        Run("click omatKiekot", "wait 0.5", "click Buzzz_z/info", "wait 0.3");
         Assert.Equal(1f, Alpha("kiekontiedot"));
         Assert.Equal("Buzzz_z", Assert.Single(Host.Find("kiekontiedot/kiekko").transform.Cast<Transform>()).name);
     }
@@ -111,7 +111,7 @@ public class MenuTests : Play
     public void ShopBuyAddsTheDiscAndReturnsToTheDiscList()
     {
         Start(Disc("Buzzz_z"));
-        Run("click kiekot/kauppa", "wait 0.5");
+        Run("click omatKiekot", "wait 0.5", "click kiekot/kauppa", "wait 0.5");
         Assert.Equal(1f, Alpha("UI/kauppa"));
         Assert.False(Active("pelaajavalikko"));
         Run("click driverit/Destroyer_star/nappi", "wait 0.5");
@@ -131,7 +131,7 @@ public class MenuTests : Play
     {
         Start(Disc("Destroyer_star", "12", "driver"), Disc("Buzzz_z", order: 1));
         Assert.Equal(new[] { "Buzzz_z", "Destroyer_star" }, Saved().Select(r => r.Split(',')[4]));
-        Run("click kiekot/kauppa", "click putterit/Aviar_dx/nappi", "wait 0.1", "click Aviar_dx/osta");
+        Run("click omatKiekot", "wait 0.5", "click kiekot/kauppa", "click putterit/Aviar_dx/nappi", "wait 0.1", "click Aviar_dx/osta");
         var aviar = Saved()[0].Split(',');
         Assert.Equal(("Aviar_dx", "2"), (aviar[4], aviar[6]));
         Assert.Equal(new[] { 0, 1, 2 }, Kiekot.kiekot.Select(k => k.numero));
@@ -142,6 +142,7 @@ public class MenuTests : Play
     {
         Start();
         var list = Get<UIPanel>("kiekotvalikko");
+        Run("click omatKiekot", "wait 0.5");
         list.widgetsAreStatic = true;
         Run("press kiekot/kauppa");
         Assert.False(list.widgetsAreStatic);

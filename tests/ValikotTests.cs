@@ -39,15 +39,16 @@ public class ValikotTests : Play
     }
 
     [Theory]
-    [InlineData(Range.State.Peli, "0")]
-    [InlineData(Range.State.Kierrostulos, "1")]
-    public void BackToMenuSavesTheWearOnlyAfterARoundResult(Range.State state, string wear)
+    [InlineData(Range.State.Peli, "click peli/optiot", "optiot/napit/valikkoon", "0")]
+    [InlineData(Range.State.Kierrostulos, "send Range ShowRoundScore", "tulokset/valikkoon", "1")]
+    public void BackToMenuSavesTheWearOnlyAfterARoundResult(Range.State state, string open, string button, string wear)
     {
         Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
         Open();
         Throw("powerDown", 1);
+        Run(open, "wait 3.5");
         Peli.state = state;
-        Run("click optiot/napit/valikkoon", "wait 1");
+        Run("click " + button, "wait 1");
         Assert.Equal(Range.State.Valikko, Peli.state);
         Assert.Equal(wear, Saved()[0].Split(',')[9]);
     }
@@ -56,9 +57,10 @@ public class ValikotTests : Play
     public void BackToMenuFromAnotherStateDoesNothing()
     {
         Start();
-        Run("click optiot/napit/valikkoon", "wait 1");
-        Assert.Equal(Range.State.Rangevalikko, Peli.state);
-        Assert.Equal(1f, Alpha("valikko"));
+        Open();
+        Run("click peli/ohjeet", "wait 0.5", "click ohjeet/napit/tahtaa", "wait 1", "click peli/optiot", "wait 0.3");
+        Assert.DoesNotContain("all sounds stopped", Run("click optiot/napit/valikkoon", "wait 1"));
+        Assert.Equal(Range.State.Ohje, Peli.state);
     }
 
     [Theory]
@@ -158,18 +160,34 @@ public class ValikotTests : Play
     }
 
     [Theory]
-    [InlineData("ohjeet/tahtaa", 14, Range.State.Kierros, 0)]
-    [InlineData("ohjeet/heita", 20, Range.State.Kierros, 1)]
-    [InlineData("ohjeet/puttaa", 14, Range.State.Peli, 1)]
+    [InlineData("ohjeet/napit/tahtaa", 14, Range.State.Kierros, 0)]
+    [InlineData("ohjeet/napit/heita", 20, Range.State.Kierros, 1)]
+    [InlineData("ohjeet/napit/puttaa", 14, Range.State.Peli, 1)]
     public void HowToReplaysIgnoreThePlayerAndEndInPlay(string button, float seconds, Range.State end, int thrown)
     {
         Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
-        Run("click drivingRange", "wait 1", "click startRound", "click " + button, "wait 1");
+        Run("click drivingRange", "wait 1", "click startRound", "click peli/ohjeet", "wait 0.5", "click " + button, "wait 1");
         Assert.Equal(Range.State.Ohje, Peli.state);
         Throw(wait: seconds);
         Assert.Equal(end, Peli.state);
         Assert.Equal(thrown, 2 - Kiekot.kiekotBagissa.Count);
         Assert.False(Active("UI/ohjeet"));
+    }
+
+    [Fact]
+    public void HelpButtonOpensTheHelpPopupAgainAfterADemo()
+    {
+        Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
+        Open();
+        Assert.False(Active("UI/ohjeet"));
+        Run("click peli/ohjeet", "wait 0.5");
+        Assert.Equal(1f, Alpha("UI/ohjeet"));
+        Assert.True(Active("ohjeet/napit/puttaa"));
+        Run("click ohjeet/napit/tahtaa", "wait 14");
+        Assert.Equal(Range.State.Peli, Peli.state);
+        Assert.Throws<System.InvalidOperationException>(() => Run("click ohjeet/napit/heita"));
+        Run("click peli/ohjeet", "wait 0.5", "click ohjeet/napit/heita", "wait 1");
+        Assert.Equal(Range.State.Ohje, Peli.state);
     }
 
     [Fact]
