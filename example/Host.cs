@@ -99,7 +99,7 @@ public static class Host
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-    /// <summary>The screen: active panels and widgets with their alpha, texts and sprites; the disc.</summary>
+    /// <summary>The screen: active panels and widgets with their alpha, texts and sprites; the aim, the player's fade; the disc.</summary>
     public static void Show()
     {
         var range = Find("Range").GetComponent<Range>();
@@ -114,6 +114,14 @@ public static class Host
         foreach (Transform k in Find("rangekiekot").transform)
             if (k.gameObject.activeSelf)
                 Console.WriteLine("  left disc at " + k.position + (k.GetComponentInChildren<kiekonTiedot>()?.mesh.activeSelf == true ? "" : ", hidden"));
+        var aim = Find("pelaaja/tahtain").transform;
+        var thrower = Find("pelaaja").GetComponent<RangeThrowControl>();
+        var marker = Find("tahtain/maassa").transform.position;
+        Physics.Raycast(new Vector3(marker.x, 100, marker.z), Vector3.down, out var ground, Mathf.Infinity, (1 << 8) | (1 << 9));
+        Console.WriteLine("  aim at " + aim.localPosition.z.ToString("0.0") + " m (aimDistance " + thrower.aimDistance + ", max " + thrower.aimDistanceMaximum
+            + "), circle " + Find("tahtain/projektori").GetComponent<Projector>().orthographicSize.ToString("0.##")
+            + ", marker " + (marker.y - 100 + ground.distance).ToString("0.##") + " above ground");
+        Console.WriteLine("  player echo alpha " + Find("pelaaja").GetComponent<playerShader>().echoAlpha.ToString("0.##"));
         var disc = Find("pelaaja/kasi/kiekko");
         var rb = disc.GetComponent<Rigidbody>();
         Console.WriteLine("disc at " + disc.transform.position + (rb.isKinematic ? " in hand" : ", speed " + rb.velocity.magnitude.ToString("0.0") + " m/s"));
