@@ -121,7 +121,7 @@ public static class Host
         Console.WriteLine("  aim at " + aim.localPosition.z.ToString("0.0") + " m (aimDistance " + thrower.aimDistance + ", max " + thrower.aimDistanceMaximum
             + "), circle " + Find("tahtain/projektori").GetComponent<Projector>().orthographicSize.ToString("0.##")
             + ", marker " + (marker.y - 100 + ground.distance).ToString("0.##") + " above ground");
-        Console.WriteLine("  player echo alpha " + Find("pelaaja").GetComponent<playerShader>().echoAlpha.ToString("0.##"));
+        Console.WriteLine("  player echo alpha " + thrower.GetComponent<playerShader>().echoAlpha.ToString("0.##"));
         var disc = Find("pelaaja/kasi/kiekko");
         var rb = disc.GetComponent<Rigidbody>();
         Console.WriteLine("disc at " + disc.transform.position + (rb.isKinematic ? " in hand" : ", speed " + rb.velocity.magnitude.ToString("0.0") + " m/s"));
