@@ -334,7 +334,7 @@ public class Rangekiekot : MonoBehaviour
 
         kiekkoLoytyi = false;
 
-        // Speed 0 asks for a putter: first a driving disc of speed 3 or below, then 5 or below,
+        // Speed 0 asks for a putter: first a bag disc of speed 3 or below, then 5 or below,
         // else slot 0.
         if (nopeus == 0)
         {
@@ -342,7 +342,7 @@ public class Rangekiekot : MonoBehaviour
             foreach (kiekotArray k in kiekot)
             {
 
-                if (k.driving)
+                if (kiekotBagissa.Contains(k.numero))
                 {
                     if (k.nopeus <= 3)  //onko putteri nopeus 3 tai alle
                     {
@@ -363,7 +363,7 @@ public class Rangekiekot : MonoBehaviour
                 foreach (kiekotArray k in kiekot)
                 {
 
-                    if (k.driving)
+                    if (kiekotBagissa.Contains(k.numero))
                     {
                         if (k.nopeus <= 5)  //onko putteri nopeus 5 tai alle
                         {
@@ -390,9 +390,9 @@ public class Rangekiekot : MonoBehaviour
             foreach (kiekotArray k in kiekot)
             {
 
-                if (k.driving)
+                if (kiekotBagissa.Contains(k.numero))
                 {
-                    // The preferred match is a driving disc whose speed lies from the target up to
+                    // The preferred match is a bag disc whose speed lies from the target up to
                     // target plus 5; target 7 accepts speeds 7 to 12.
                     if (k.nopeus >= nopeus && k.nopeus <= nopeus + 5)  //onko kiekon nopeus +5 verran isompi tai yhtäsuuri tavoitenopeus
                     {
@@ -409,14 +409,14 @@ public class Rangekiekot : MonoBehaviour
             }
             else
             {
-                // Each later pass loosens the rule in turn: any non-putter, any driving disc,
+                // Each later pass loosens the rule in turn: any non-putter, any bag disc,
                 // speed at least the target, speed above 6, non-putter again, speed above 1, and
                 // finally slot 0.
                 i = 0;
                 foreach (kiekotArray k in kiekot)
                 {
 
-                    if (k.driving)
+                    if (kiekotBagissa.Contains(k.numero))
                     {
                         if (k.nopeus > 3)  //kelvollisia ovat muut paitsi putteri
                         {
@@ -438,7 +438,7 @@ public class Rangekiekot : MonoBehaviour
                     foreach (kiekotArray k in kiekot)
                     {
 
-                        if (k.driving)
+                        if (kiekotBagissa.Contains(k.numero))
                         {
                             kiekkoLoytyi = true;
                             break;
@@ -455,7 +455,7 @@ public class Rangekiekot : MonoBehaviour
                         foreach (kiekotArray k in kiekot)
                         {
 
-                            if (k.driving)
+                            if (kiekotBagissa.Contains(k.numero))
                             {
                                 if (k.nopeus >= nopeus)
                                 {
@@ -476,7 +476,7 @@ public class Rangekiekot : MonoBehaviour
                             foreach (kiekotArray k in kiekot)
                             {
 
-                                if (k.driving)
+                                if (kiekotBagissa.Contains(k.numero))
                                 {
                                     if (k.nopeus > 6)
                                     {
@@ -496,7 +496,7 @@ public class Rangekiekot : MonoBehaviour
                                 i = 0;
                                 foreach (kiekotArray k in kiekot)
                                 {
-                                    if (k.driving)
+                                    if (kiekotBagissa.Contains(k.numero))
                                     {
                                         if (k.nopeus > 3)  //kelvollisia ovat muut paitsi putteri
                                         {
@@ -517,7 +517,7 @@ public class Rangekiekot : MonoBehaviour
                                     foreach (kiekotArray k in kiekot)
                                     {
 
-                                        if (k.driving)
+                                        if (kiekotBagissa.Contains(k.numero))
                                         {
                                             if (k.nopeus > 1)  //kelvollisia ovat putteri si mutta :D
                                             {
@@ -546,9 +546,8 @@ public class Rangekiekot : MonoBehaviour
             }
         }
 
-        // i counts only discs with driving set, so it is a position among driving discs and is
-        // then used as a bag slot; the bag holds those same discs in the same order when not
-        // putting.
+        // i counts only the discs in the bag, which holds them in the collection's order, so it
+        // is a bag slot.
         kaytetynKiekonJarjestysnumero = i;
 
         UseDisc(kiekotBagissa[kaytetynKiekonJarjestysnumero]);

@@ -110,7 +110,17 @@ public class RangeTests : Play
         Start(Disc("Aviar_dx", "02", driving: false));
         Open();
         Assert.Equal(new[] { 0 }, Kiekot.kiekotBagissa);
-        Assert.Contains("kiekko ei löytynyt. kiekko on numero:0", Run("send Range DiscInBagToThrow 7"));
+        Assert.Contains("kiekko löytyi kolmannella kerralla. kiekko on numero:0", Run("send Range DiscInBagToThrow 7"));
+    }
+
+    [Fact]
+    public void DiscInBagToThrowSearchesOnlyWhatIsLeftInTheBag()
+    {
+        Start(Disc("Aviar_dx", "02"), Disc("Buzzz_z", order: 1));
+        Open();
+        Throw("powerDown", 1);
+        Assert.Contains("kiekko löytyi toisella kerralla. kiekko on numero:0", Run("send Range DiscInBagToThrow 7", "wait 0.1"));
+        Assert.Equal("P\nBuzzz", Get<UILabel>("peli/kiekonNimi").text);
     }
 
     [Fact]
