@@ -420,10 +420,11 @@ public class Rangekiekko : MonoBehaviour
         }
 
         // Below 15 m/s this replaces the value set above with a stronger fade. For example, at 10
-        // m/s it is fade · 3.5 / 100 = 0.035 · fade, and below 8 m/s the multiplier is 7.5.
+        // m/s it is fade · 3.5 / 100 = 0.035 · fade, and below 8 m/s the multiplier is 7.5 (the
+        // divisor is kept at least 0.0001, so a disc at rest gets a finite value).
         if (speedMg < 8f)
         {
-            discRotation = kiekontiedot.rollAnimationCurve.Evaluate(aoa) + kiekontiedot.discFadeEffect * 7.5f / (speedMg * speedMg);
+            discRotation = kiekontiedot.rollAnimationCurve.Evaluate(aoa) + kiekontiedot.discFadeEffect * 7.5f / Mathf.Max(speedMg * speedMg, 0.0001f);
         }
         else if (speedMg < 15)
         {

@@ -146,6 +146,7 @@ namespace UnityEngine
         public static float Asin(float f) => (float)Math.Asin(f);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
+        public static float Max(float a, float b) => a > b ? a : b;
     }
 
     public static class Random

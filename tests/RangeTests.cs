@@ -167,6 +167,17 @@ public class RangeTests : Play
     }
 
     [Fact]
+    public void DiscStoppedDeadInFlightKeepsAFiniteRotation()
+    {
+        Start(Disc("Buzzz_z"));
+        Open();
+        Throw(wait: 0.3f);
+        Hand().GetComponent<Rigidbody>().velocity = Vector3.zero;
+        Run("wait 0.02");
+        Assert.False(float.IsNaN(Hand().rotation.x));
+    }
+
+    [Fact]
     public void LongerAimThrowsFarther()
     {
         Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
