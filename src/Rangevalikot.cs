@@ -2254,11 +2254,12 @@ public class Rangevalikot : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Not gated on state, unlike the aim and throw buttons. It always ends in Peli, even if
-	/// started during a round.
+	/// Not gated on state, unlike the aim and throw buttons. It returns to the state it was
+	/// started in, so a round stays a round.
 	/// </summary>
 	IEnumerator HowToPuttButton() 
 	{
+		Range.State paluutila = peli.state;
 		peli.state = Range.State.Ohje;
 		thrower.ThrowTutorialStart();
 
@@ -2359,6 +2360,6 @@ public class Rangevalikot : MonoBehaviour
 			
 		NGUITools.SetActive(howtoplaypopup.gameObject, false);
 			
-		peli.state = Range.State.Peli;
+		peli.state = paluutila;
 	}
 }

@@ -162,7 +162,7 @@ public class ValikotTests : Play
     [Theory]
     [InlineData("ohjeet/napit/tahtaa", 14, Range.State.Kierros, 0)]
     [InlineData("ohjeet/napit/heita", 20, Range.State.Kierros, 1)]
-    [InlineData("ohjeet/napit/puttaa", 14, Range.State.Peli, 1)]
+    [InlineData("ohjeet/napit/puttaa", 14, Range.State.Kierros, 1)]
     public void HowToReplaysIgnoreThePlayerAndEndInPlay(string button, float seconds, Range.State end, int thrown)
     {
         Start(Disc("Buzzz_z"), Disc("Buzzz_z", order: 1));
