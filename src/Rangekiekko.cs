@@ -720,10 +720,16 @@ public class Rangekiekko : MonoBehaviour
 
     /// <summary>
     /// A putt polls every 0.1 s. A throw first waits 1 s, then polls every 0.5 s. Both wait until
-    /// the disc is almost still and out of the basket trigger.
+    /// the disc is almost still and out of the basket trigger. It runs once a throw: a ground
+    /// contact after a rim hit, which has started it already, starts no second one.
     /// </summary>
     IEnumerator NewThrow()
     {
+        if (uusiHeitto)
+        {
+            yield break;
+        }
+        uusiHeitto = true;
         if (putt)
         {
             while (speedMg > 0.1f || kiekkoKorissa)
@@ -815,6 +821,7 @@ public class Rangekiekko : MonoBehaviour
         kiekkoKorissa = false;
         kori = false;
         collided = false;
+        uusiHeitto = false;
         isInNet = false;
         isObArea = false;
         isOb = false;

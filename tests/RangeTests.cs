@@ -244,6 +244,22 @@ public class RangeTests : Play
     }
 
     [Fact]
+    public void RimHitThenGroundWaitsForTheDiscOnce()
+    {
+        Start(Disc("Claymore_opto"), Disc("Claymore_opto", order: 1));
+        Open();
+        var output = Throw("powerDown", 1.3f, 2);
+        Assert.Contains("ylärauta collision enter", output);
+        Assert.Contains("rata collision enter", output);
+        var running = (System.Collections.IList)typeof(Engine).GetField("coroutines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var routine = typeof(Coroutine).GetField("routine", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Single(running.Cast<object>(), c => routine.GetValue(c).GetType().DeclaringType == typeof(Rangekiekko) && routine.GetValue(c).GetType().Name.Contains("NewThrow"));
+        Run("wait 2");
+        Assert.Single(Left());
+        Assert.Equal(new[] { 1 }, Kiekot.kiekotBagissa);
+    }
+
+    [Fact]
     public void PuttingLeavesAPooledCopyWherEachPuttEnds()
     {
         Start(Disc("Aviar_dx", "02", "putter"), Disc("Buzzz_z", order: 1));
