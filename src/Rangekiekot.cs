@@ -248,9 +248,9 @@ public class Rangekiekot : MonoBehaviour
     void Update()
     {
 
-        // Holding 0 deletes the saved collection and range progress keys every frame while
-        // pressed.
-        if (Input.GetKey(KeyCode.Alpha0))
+        // In a development build, holding 0 deletes the saved collection and range progress keys
+        // every frame while pressed.
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.Alpha0))
         {
             ES2.Delete("rangekiekot?encrypt=true&password=kiekot");
             ES2.Delete("rangepower");
@@ -258,7 +258,7 @@ public class Rangekiekot : MonoBehaviour
             ES2.Delete("rangeputting");
         }
 
-        if (Input.GetKey(KeyCode.Alpha1))
+        if (Debug.isDebugBuild && Input.GetKey(KeyCode.Alpha1))
         {
             // Holding 1 adds one wear per frame to the current disc and saves at once.
             kiekot[kaytetynKiekonJarjestysnumero].wear = kiekot[kaytetynKiekonJarjestysnumero].wear + 1;

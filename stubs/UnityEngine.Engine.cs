@@ -257,6 +257,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
+        // The start runs as a development build; a test may set false for a release build.
+        public static bool isDebugBuild { get; set; } = true;
     }
 
     public static class Application

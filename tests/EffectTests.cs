@@ -27,10 +27,13 @@ public class EffectTests : Play
     }
 
     [Fact]
-    public void KeyOneWearsTheDiscInHandAndSavesItKeyZeroDeletesTheSaves()
+    public void InADevelopmentBuildKeyOneWearsTheDiscInHandAndSavesItKeyZeroDeletesTheSaves()
     {
         Start(Disc("Buzzz_z"));
-        Run("click powerPlus", "hold 1 0.1");
+        Debug.isDebugBuild = false;
+        try { Run("click powerPlus", "hold 1 0.1", "hold 0 0.04"); } finally { Debug.isDebugBuild = true; }
+        Assert.Equal("0", Saved()[0].Split(',')[9]);
+        Run("hold 1 0.1");
         Assert.Equal("5", Saved()[0].Split(',')[9]);
         Run("hold 0 0.04");
         Assert.Empty(Directory.GetFiles(Saves));
