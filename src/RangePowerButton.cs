@@ -43,7 +43,7 @@ public class RangePowerButton : MonoBehaviour {
 				aimTarget.localPosition = new Vector3(0,0,thrower.aimDistanceMaximum);
 			} else {
 				// Moves 25 units per second, so holding for 2 seconds adds about 50.
-				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,25) * Time.smoothDeltaTime;
+				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,25) * Time.fixedDeltaTime;
 				// The projected aim circle grows with distance, e.g. z = 50 gives size 7.5.
 				aimProjector.orthographicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
 				thrower.PowerButton();
@@ -53,7 +53,7 @@ public class RangePowerButton : MonoBehaviour {
 			if ((int)aimTarget.localPosition.z <= 10) {
 				aimTarget.localPosition = new Vector3(0,0,10);
 			} else {
-				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,-25) * Time.smoothDeltaTime;
+				aimTarget.localPosition = aimTarget.localPosition + new Vector3(0,0,-25) * Time.fixedDeltaTime;
 				aimProjector.orthographicSize = 2.5f+(aimTarget.localPosition.z*0.1f);
 				thrower.PowerButton();
 			}

@@ -1171,8 +1171,9 @@ public class Rangekiekot : MonoBehaviour
 
 
 
-        // Pooled discs already live under rangekiekot, so the pool is refilled from its children
-        // rather than re-instantiated.
+        // Pooled discs already live under rangekiekot, so the pool is emptied and refilled from
+        // its children rather than re-instantiated.
+        kiekotPool.Clear();
         foreach (Transform child in rangekiekot)
         {
             kiekotPool.Add(child.gameObject);

@@ -265,6 +265,9 @@ public class Rangevalikot : MonoBehaviour
 		openMyDiscsButton.OnOpenMyDiscsButton -= OpenMyDiscsButton;
 		
 		backFromLeaderboardNappi.OnBackFromLeaderboard -= BackFromLeaderboard;
+		
+		showTutorialButton.OnShowTutorialButtonClick -= ShowTutorial;
+		closeTutorialButton.OnCloseTutorialButtonClick -= CloseTutorial;
 	}
 	
 	//_____________________________________________________________________________
@@ -308,15 +311,16 @@ public class Rangevalikot : MonoBehaviour
 	
 	/// <summary>
 	/// Downloads a comma-separated advert line. Field 0 is the discount number shown as "-N%".
-	/// Field 1 is the text, where a literal backslash-n becomes a line break. On an empty reply or
-	/// a network error the panel still fades in with whatever labels it already has.
+	/// Field 1 is the text, where a literal backslash-n becomes a line break. On a reply with no
+	/// comma (an empty one too) or a network error the panel still fades in with whatever labels
+	/// it already has.
 	/// </summary>
 	IEnumerator Mainos() {
 		www = new WWW("http://www.promo.example/mainos.txt");
 		yield return www;
 		
 		if(string.IsNullOrEmpty(www.error)) {
-			if(www.text != string.Empty) {
+			if(www.text.Contains(",")) {
 				// Only the first two fields are read; anything after a second comma is ignored.
 				string[] mainosSplit = www.text.Split(char.Parse(","));
 				mainosProsentti.text = "-" + mainosSplit[0] + "%";
@@ -645,9 +649,11 @@ public class Rangevalikot : MonoBehaviour
 			if( peli.puttTutorialDone == false )
 			{
 				// Subscribed here and not in OnEnable so the buttons only react while a first-time
-				// prompt is up. ShowTutorial removes its own handler when finished; the close
-				// handler is not removed in this file.
+				// prompt is up, once however often a hole starts. ShowTutorial removes its own
+				// handler when finished; OnDisable removes both.
+				showTutorialButton.OnShowTutorialButtonClick -= ShowTutorial;
 				showTutorialButton.OnShowTutorialButtonClick += ShowTutorial;
+				closeTutorialButton.OnCloseTutorialButtonClick -= CloseTutorial;
 				closeTutorialButton.OnCloseTutorialButtonClick += CloseTutorial;
 		
 				NGUITools.SetActive(tutorialvalikko.gameObject, true);
@@ -668,7 +674,9 @@ public class Rangevalikot : MonoBehaviour
 			
 			if( peli.tutorialDone == false )
 			{
+				showTutorialButton.OnShowTutorialButtonClick -= ShowTutorial;
 				showTutorialButton.OnShowTutorialButtonClick += ShowTutorial;
+				closeTutorialButton.OnCloseTutorialButtonClick -= CloseTutorial;
 				closeTutorialButton.OnCloseTutorialButtonClick += CloseTutorial;
 		
 				NGUITools.SetActive(tutorialvalikko.gameObject, true);

@@ -185,7 +185,7 @@ namespace UnityEngine
             foreach (var k in held) if (!heldBefore.Contains(k)) down.Add(k);
             heldBefore.Clear(); heldBefore.UnionWith(held);
             Time.time += Time.fixedDeltaTime;
-            Time.deltaTime = Time.smoothDeltaTime = Time.fixedDeltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
 
             var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>())
                 .Where(b => !b.destroyed).ToList();
@@ -237,7 +237,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
-        public static float smoothDeltaTime { get; internal set; } = 0.02f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
